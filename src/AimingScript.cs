@@ -451,8 +451,7 @@ public class AimingScript : MonoBehaviour
         //if box was stacked when player grabbed it, this reinstates the stack otherwise the stack feature breaks
         if (wasStacked == true)
         {
-            // Uses the current raycast hit, not the box passed in, to find the StackingScript.
-            hit.collider.gameObject.GetComponentInChildren<StackingScript>().CheckStackingStatus();
+            box.gameObject.GetComponentInChildren<StackingScript>().CheckStackingStatus();
             wasStacked = false;
         }
 

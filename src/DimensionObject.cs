@@ -58,10 +58,8 @@ public class DimensionObject : MonoBehaviour {
 					child.transform.GetComponent<ParticleSystem>().Clear();
 				} 
 				
-				// This checks the parent's ParticleRenderer again, not the child's, so children's
-				// ParticleRenderers are never touched here.
-				if(gameObject.GetComponent<ParticleRenderer>()){
-					gameObject.GetComponent<ParticleRenderer>().enabled = false;
+				if(child.transform.GetComponent<ParticleRenderer>()){
+					child.transform.GetComponent<ParticleRenderer>().enabled = false;
 				} 
 			}
 		}
@@ -96,8 +94,8 @@ public class DimensionObject : MonoBehaviour {
 					child.transform.GetComponent<ParticleSystem>().Play();
 				} 
 				
-				if(gameObject.GetComponent<ParticleRenderer>()){
-					gameObject.GetComponent<ParticleRenderer>().enabled = true;
+				if(child.transform.GetComponent<ParticleRenderer>()){
+					child.transform.GetComponent<ParticleRenderer>().enabled = true;
 				} 
 			}
 		}

@@ -42,6 +42,8 @@ public class EnergyConverter : MonoBehaviour {
 	}
 	
 	void Update () {
+		VisibilityCheck();
+		
 		if(energizeWithDelay == true){
 			// countdown starts at 2 and counts down to 0, then re-energizes.
 			countdown -= Time.deltaTime;

@@ -25,6 +25,7 @@ public class ThrownEnergy : MonoBehaviour {
 		// Only an object named exactly "ThrownEnergy" runs the 0.75 s periodic checks.
 		if (gameObject.name == "ThrownEnergy") {
 			if (collisionIgnoreDone == false) {
+				SetCollisionIgnore ();
 				collisionIgnoreDone = true;
 			}
 			collisionCountdown -= Time.deltaTime;

@@ -1,0 +1,88 @@
+// Stand-in for the Unity engine's input (UnityEngine): keys, mouse and joystick buttons held
+// each frame and axes, as the host feeds them; Event.current for OnGUI; cursor and screen.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum KeyCode
+    {
+        None, Backspace, Tab, Return, Escape, Space, Delete,
+        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        UpArrow, DownArrow, RightArrow, LeftArrow, LeftShift, RightShift, LeftControl, RightControl, LeftAlt, RightAlt,
+        Mouse0, Mouse1, Mouse2,
+        JoystickButton0, JoystickButton1, JoystickButton2, JoystickButton3, JoystickButton4, JoystickButton5,
+        JoystickButton6, JoystickButton7, JoystickButton8, JoystickButton9
+    }
+
+    public static class Input
+    {
+        static HashSet<KeyCode> held = new HashSet<KeyCode>(), previous = new HashSet<KeyCode>();
+        static List<KeyCode> pressing = new List<KeyCode>();
+        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+        public static Vector3 mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+
+        /// <summary>The host names the keys and buttons held during the next frame.</summary>
+        public static void Hold(IEnumerable<KeyCode> keys) { pressing = keys.ToList(); }
+
+        /// <summary>The host sets an axis such as "Mouse X" for the next frame; unset axes read 0.</summary>
+        public static void SetAxis(string axis, float value) { axes[axis] = value; }
+
+        internal static void Reset() { held.Clear(); previous.Clear(); pressing.Clear(); axes.Clear(); }
+        internal static void BeginFrame() { held = new HashSet<KeyCode>(pressing); }
+        internal static void EndFrame() { previous = held; axes.Clear(); }
+
+        public static bool GetKey(KeyCode key) { return held.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return held.Contains(key) && !previous.Contains(key); }
+        public static bool GetKeyUp(KeyCode key) { return !held.Contains(key) && previous.Contains(key); }
+
+        /// <summary>Horizontal and Vertical follow A/D, S/W and the arrows, as the default input settings.</summary>
+        public static float GetAxis(string axisName)
+        {
+            float value;
+            axes.TryGetValue(axisName, out value);
+            if (axisName == "Horizontal") value += Pair(KeyCode.D, KeyCode.RightArrow) - Pair(KeyCode.A, KeyCode.LeftArrow);
+            if (axisName == "Vertical") value += Pair(KeyCode.W, KeyCode.UpArrow) - Pair(KeyCode.S, KeyCode.DownArrow);
+            return Mathf.Clamp(value, -1f, 1f);
+        }
+
+        static float Pair(KeyCode a, KeyCode b) { return GetKey(a) || GetKey(b) ? 1f : 0f; }
+
+        internal static Event FrameEvent()
+        {
+            KeyCode pressed = pressing.FirstOrDefault(GetKeyDown);
+            if (pressed >= KeyCode.Mouse0 && pressed <= KeyCode.Mouse2) return new Event { isMouse = true, button = pressed - KeyCode.Mouse0 };
+            return new Event { isKey = pressed != KeyCode.None, keyCode = pressed };
+        }
+    }
+
+    /// <summary>The frame's key or mouse-button press, for OnGUI.</summary>
+    public class Event
+    {
+        public static Event current;
+        public bool isKey, isMouse;
+        public KeyCode keyCode;
+        public int button;
+
+        public override string ToString()
+        {
+            return isKey ? "Event:KeyDown " + keyCode : isMouse ? "Event:MouseDown button " + button : "Event:Repaint";
+        }
+    }
+
+    public enum CursorLockMode { None, Locked, Confined }
+
+    public static class Cursor
+    {
+        public static CursorLockMode lockState;
+        public static bool visible = true;
+    }
+
+    public static class Screen
+    {
+        public static int width = 1920;
+        public static int height = 1080;
+    }
+}
