@@ -43,9 +43,9 @@ namespace UnityEngine
         {
             float value;
             axes.TryGetValue(axisName, out value);
-            if (axisName == "Horizontal") value += Pair(KeyCode.D, KeyCode.RightArrow) - Pair(KeyCode.A, KeyCode.LeftArrow);
-            if (axisName == "Vertical") value += Pair(KeyCode.W, KeyCode.UpArrow) - Pair(KeyCode.S, KeyCode.DownArrow);
-            return Mathf.Clamp(value, -1f, 1f);
+            if (axisName == "Horizontal") return Mathf.Clamp(value + Pair(KeyCode.D, KeyCode.RightArrow) - Pair(KeyCode.A, KeyCode.LeftArrow), -1f, 1f);
+            if (axisName == "Vertical") return Mathf.Clamp(value + Pair(KeyCode.W, KeyCode.UpArrow) - Pair(KeyCode.S, KeyCode.DownArrow), -1f, 1f);
+            return value;
         }
 
         static float Pair(KeyCode a, KeyCode b) { return GetKey(a) || GetKey(b) ? 1f : 0f; }
