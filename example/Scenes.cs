@@ -20,9 +20,10 @@ public static class Scenes
         Engine.Scenes["0.MainMenu"] = MainMenu;
         Engine.Scenes["0.LoadingScreen"] = LoadingScreen;
         Engine.Scenes[Level] = BuildLevel;
-        GameObject storage = Engine.Prefab(new GameObject("Storage"));
+        GameObject storage = new GameObject("Storage");
         storage.AddComponent<StorageScript>();
         Make("StoredInteractables", Vector3.zero, storage.transform);
+        Engine.Prefab(storage);
         Resources.Register("Prefabs/Storage", storage);
         Resources.Register("Materials/Energies/WrongDimension", new Material("WrongDimension"));
         // Project settings: each dimension's objects collide only with the player in that dimension.
@@ -144,7 +145,7 @@ public static class Scenes
         if (colour != "Blue")
         {
             GameObject proximity = Make("ProximityEffect", Vector3.zero, energy.transform, colour);
-            proximity.transform.localScale = Vector3.one * 10f;
+            proximity.transform.localScale = Vector3.one * 20f;
             proximity.AddComponent<MeshRenderer>().enabled = false;
             SphereCollider zone = proximity.AddComponent<SphereCollider>();
             zone.isTrigger = true;
@@ -172,10 +173,10 @@ public static class Scenes
         camera.AddComponent<Camera>();
         GameObject aim = Make("AimingScript", Vector3.zero, camera.transform);
         AimingScript aiming = aim.AddComponent<AimingScript>();
-        aiming.realityLM = 1 << 0 | 1 << 16;
-        aiming.blueLM = 1 << 0 | 1 << 9 | 1 << 12;
-        aiming.redLM = 1 << 0 | 1 << 10 | 1 << 13;
-        aiming.yellowLM = 1 << 0 | 1 << 11 | 1 << 14;
+        aiming.realityLM = 1 << 0 | 1 << 8 | 1 << 16;
+        aiming.blueLM = 1 << 0 | 1 << 8 | 1 << 9 | 1 << 12;
+        aiming.redLM = 1 << 0 | 1 << 8 | 1 << 10 | 1 << 13;
+        aiming.yellowLM = 1 << 0 | 1 << 8 | 1 << 11 | 1 << 14;
         aiming.crosshairTexture = aiming.crosshairTextureReality = new Texture2D(128, 128) { name = "CrosshairReality" };
         aiming.crosshairTextureBlue = new Texture2D(128, 128) { name = "CrosshairBlue" };
         aiming.crosshairTextureRed = new Texture2D(128, 128) { name = "CrosshairRed" };
@@ -228,6 +229,21 @@ public static class Scenes
         return machine;
     }
 
+    /// <summary>A box to push, pull and stack; boxes of reality sit on the player's reality layer.</summary>
+    public static GameObject Box(string name, Vector3 position, int layer = 8)
+    {
+        GameObject box = Block(name, position, Vector3.one * 1.5f, "MovableBox", layer);
+        box.AddComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
+        box.AddComponent<StudioEventEmitter>();
+        box.AddComponent<MovableBoxScript>();
+        Make("ImpactSound", Vector3.zero, box.transform).AddComponent<StudioEventEmitter>();
+        GameObject top = Make("StackingTrigger", new Vector3(0f, 0.55f, 0f), box.transform, "Untagged", layer);
+        top.transform.localScale = new Vector3(0.9f, 0.1f, 0.9f);
+        top.AddComponent<BoxCollider>().isTrigger = true;
+        top.AddComponent<StackingScript>().objParent = box.transform;
+        return box;
+    }
+
     /// <summary>The one short level: energy, a bridge over a pit, a button, a plate and door, and a lift to the end.</summary>
     static void BuildLevel()
     {
@@ -243,16 +259,7 @@ public static class Scenes
         Block("Ledge", new Vector3(0f, 1.5f, 35.5f), new Vector3(12f, 3f, 9f));
         Zone("DeathZone", new Vector3(0f, -5f, 12f), new Vector3(12f, 4f, 4f)).AddComponent<Spawner>().PrefabPlayer = prefabPlayer;
 
-        GameObject box = Block("Box", new Vector3(-3.5f, 0.75f, -1f), Vector3.one * 1.5f, "MovableBox");
-        box.AddComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
-        box.AddComponent<StudioEventEmitter>();
-        box.AddComponent<MovableBoxScript>();
-        Make("ImpactSound", Vector3.zero, box.transform).AddComponent<StudioEventEmitter>();
-        GameObject top = Make("StackingTrigger", new Vector3(0f, 0.55f, 0f), box.transform);
-        top.transform.localScale = new Vector3(0.9f, 0.1f, 0.9f);
-        top.AddComponent<BoxCollider>().isTrigger = true;
-        top.AddComponent<StackingScript>().objParent = box.transform;
-
+        Box("Box", new Vector3(-3.5f, 0.75f, -1f));
         Block("BlueEnergy", new Vector3(-2.2f, 1f, 3f), new Vector3(1f, 2f, 1f), "RawEnergy", 12);
         GameObject bridge = Block("Bridge", new Vector3(0f, -0.25f, 12f), new Vector3(4f, 0.5f, 4f), "Untagged");
         bridge.AddComponent<EnergyObject>().objectType = "Bridge";
