@@ -43,13 +43,14 @@ namespace UnityEngine
         public Vector3 center;
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
         protected abstract Vector3 HalfSize { get; }
+        protected virtual Quaternion Turn { get { return transform.rotation; } }
 
         public Bounds bounds
         {
             get
             {
                 Vector3 c = transform.TransformPoint(center), h = Vector3.Scale(transform.lossyScale, HalfSize), e = Vector3.zero;
-                Quaternion r = transform.rotation;
+                Quaternion r = Turn;
                 for (int i = 0; i < 3; i++)
                 {
                     Vector3 axis = Vector3.zero;
@@ -72,6 +73,7 @@ namespace UnityEngine
     {
         public float radius = 0.5f;
         protected override Vector3 HalfSize { get { return Vector3.one * radius; } }
+        protected override Quaternion Turn { get { return Quaternion.identity; } }
     }
 
     public class CapsuleCollider : Collider
@@ -240,12 +242,15 @@ namespace UnityEngine
                     Vector3 step = Vector3.zero;
                     step[axis] = v[axis] * dt;
                     body.transform.position += step;
-                    if (own.Any(c => others.Any(o => !Ignored(c, o) && Into(c, o, axis, step[axis]))))
-                    {
-                        body.transform.position -= step;
-                        v[axis] = 0f;
-                        body.velocity = v;
-                    }
+                    var blocked = own.SelectMany(c => others.Where(o => !Ignored(c, o) && Into(c, o, axis, step[axis])).Select(o => (c, o))).ToList();
+                    if (blocked.Count == 0) continue;
+                    // Stopped where it meets what it ran into.
+                    body.transform.position -= step;
+                    float gap = blocked.Min(p => step[axis] > 0f ? p.o.bounds.min[axis] - p.c.bounds.max[axis] : p.c.bounds.min[axis] - p.o.bounds.max[axis]);
+                    step[axis] = Mathf.Max(0f, gap - 0.001f) * Math.Sign(step[axis]);
+                    body.transform.position += step;
+                    v[axis] = 0f;
+                    body.velocity = v;
                 }
             }
             Contacts(all, before);
