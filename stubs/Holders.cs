@@ -37,10 +37,10 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public int particleCount { get; private set; }
-        public void Play() { isPlaying = true; particleCount = 1; }
+        public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void Clear() { particleCount = 0; }
+        /// <summary>No particles are simulated here, so there are none to clear.</summary>
+        public void Clear() { }
     }
 
     public class Animator : Behaviour

@@ -93,13 +93,10 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public bool useGravity = true;
-        public bool isKinematic;
         public float mass = 1f;
         public float drag;
         public float angularDrag = 0.05f;
         public RigidbodyConstraints constraints;
-
-        public void AddForce(Vector3 force) { velocity += force / mass * Time.fixedDeltaTime; }
 
         /// <summary>A push away from the position that fades to nothing at the radius.</summary>
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0f)
@@ -107,7 +104,7 @@ namespace UnityEngine
             Vector3 from = explosionPosition - Vector3.up * upwardsModifier;
             Vector3 d = transform.position - from;
             float falloff = explosionRadius > 0f ? 1f - d.magnitude / explosionRadius : 1f;
-            if (falloff > 0f) AddForce(d.normalized * explosionForce * falloff);
+            if (falloff > 0f) velocity += d.normalized * explosionForce * falloff / mass * Time.fixedDeltaTime;
         }
     }
 
@@ -122,7 +119,6 @@ namespace UnityEngine
         public Collider collider;
         public Vector3 point;
         public float distance;
-        public Transform transform { get { return collider ? collider.transform : null; } }
     }
 
     public class Collision
@@ -131,7 +127,6 @@ namespace UnityEngine
         public Vector3 relativeVelocity;
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public class Camera : Behaviour
@@ -227,12 +222,11 @@ namespace UnityEngine
             foreach (Rigidbody body in Engine.All<Rigidbody>())
             {
                 before[body] = body.velocity;
-                if (body.isKinematic) continue;
                 if (body.useGravity) body.velocity += gravity * dt;
                 body.velocity *= Mathf.Clamp01(1f - body.drag * dt);
                 List<Collider> own = all.Where(c => !c.isTrigger && c.attachedRigidbody == body).ToList();
                 List<Collider> others = all.Where(c => !c.isTrigger && c.attachedRigidbody != body).ToList();
-                PushOut(body, own, others.Where(c => c.attachedRigidbody == null || c.attachedRigidbody.isKinematic));
+                PushOut(body, own, others.Where(c => c.attachedRigidbody == null));
                 for (int axis = 0; axis < 3; axis++)
                 {
                     Vector3 v = body.velocity;
