@@ -34,6 +34,7 @@ public class RigidbodyFirstPersonController : MonoBehaviour {
 	Rigidbody rb;
 	CapsuleCollider capsule;
 	Transform cam;
+	AimingScript aiming;
 	StorageScript storage;
 	AudioController audioController;
 	GameObject movedBox;
@@ -45,13 +46,14 @@ public class RigidbodyFirstPersonController : MonoBehaviour {
 		rb = GetComponent<Rigidbody>();
 		capsule = GetComponent<CapsuleCollider>();
 		cam = transform.Find("MainCamera");
+		aiming = GetComponentInChildren<AimingScript>();
 		storage = GameObject.Find("Storage").GetComponent<StorageScript>();
 		audioController = GameObject.Find("Audio").GetComponent<AudioController>();
 	}
 
 	void Update () {
 		// AimingScript locks the view while a box is pushed.
-		if(!GetComponentInChildren<AimingScript>().lockCamera){
+		if(!aiming.lockCamera){
 			mouseLook.LookRotation(transform, cam, storage.invertY);
 		}
 

@@ -154,8 +154,10 @@ public class PlayerTests
         Assert.Equal(0f, Player.GetComponent<Rigidbody>().velocity.magnitude);
     }
 
-    static RedTunnel[] Tunnel()
+    /// <summary>Portals A and B with the middle piece between; the player, in red, steps into A.</summary>
+    static RedTunnel[] EnterTunnel()
     {
+        Level();
         RedTunnel[] parts = new RedTunnel[3];
         string[] names = { "PortalA", "PortalB", "TunnelCollider" };
         for (int i = 0; i < 3; i++)
@@ -168,17 +170,16 @@ public class PlayerTests
         parts[0].target = parts[1].transform;
         parts[1].target = parts[0].transform;
         parts[2].portals = new[] { parts[0].transform, parts[1].transform };
+        Frames(1);
+        Press(KeyCode.Alpha2);
+        Put(new Vector3(-3f, 1f, -2f));
         return parts;
     }
 
     [Fact]
     public void TheRedTunnelCarriesThePlayerToTheFarPortal()
     {
-        Level();
-        RedTunnel[] tunnel = Tunnel();
-        Frames(1);
-        Press(KeyCode.Alpha2);
-        Put(new Vector3(-3f, 1f, -2f));
+        RedTunnel[] tunnel = EnterTunnel();
         Frames(2);
         RigidbodyFirstPersonController controller = Player.GetComponent<RigidbodyFirstPersonController>();
         Assert.True(controller.TunnelActive && Player.GetComponent<PlayerController>().TunnelActive);
@@ -193,11 +194,7 @@ public class PlayerTests
     [Fact]
     public void LeavingTheRedDimensionOnTheWayEndsTheTripAndResetsTheTunnel()
     {
-        Level();
-        RedTunnel[] tunnel = Tunnel();
-        Frames(1);
-        Press(KeyCode.Alpha2);
-        Put(new Vector3(-3f, 1f, -2f));
+        RedTunnel[] tunnel = EnterTunnel();
         Frames(10);
         Assert.True(tunnel[1].TunnelStarted);
         Press(KeyCode.Alpha2);
