@@ -37,9 +37,8 @@ public class SwingingHammer : MonoBehaviour {
 
 		if(turnedOn)
 		{
-			// The ramp ends at countdown 1, but countdown starts at 2, so the first frame on sets
-			// wasOn and skips the ramp.
-			if(countdown >= 1)
+			// Once full speed is reached, wasOn stops the ramp and speed holds at its last value.
+			if(countdown >= 2)
 			{
 				wasOn = true;
 				countdown = origCountdown;

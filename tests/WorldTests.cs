@@ -308,6 +308,7 @@ public class WorldTests
         Assert.False(animator.enabled);
         Frames(70);
         control.Control(0);
+        swing.turnedOn = true;
         Frames(60);
         float angle = rotor.transform.eulerAngles.z;
         Frames(1);
@@ -316,5 +317,6 @@ public class WorldTests
         angle = rotor.transform.eulerAngles.z;
         Frames(10);
         Assert.Equal(angle, rotor.transform.eulerAngles.z);
+        Assert.Equal(1f, arm.speed, 2);
     }
 }
