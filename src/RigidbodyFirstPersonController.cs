@@ -80,12 +80,13 @@ public class RigidbodyFirstPersonController : MonoBehaviour {
 		Vector3 move = transform.forward * forward + transform.right * strafe;
 		move.y = 0.0f;
 		if(movementSettings.redCorruption){
-			move *= Mathf.Max(0.0f, 1.0f - movementSettings.redCorruptionStage * movementSettings.redCorruptionSlowdown);
+			move *= Mathf.Max(0.0f, 1.0f - Mathf.Min(movementSettings.redCorruptionStage, 3) * movementSettings.redCorruptionSlowdown);
 		}
 
 		Vector3 velocity = rb.velocity;
-		// The black hole's pull is not cancelled by the player's own movement for this step.
-		if(!blackHolePulling){
+		// The keys steer only on the ground and not rising, so a push (a yellow bridge's blast) carries
+		// the player on; the black hole's pull is not cancelled by the player's own movement for this step.
+		if(!blackHolePulling && grounded && velocity.y <= 0.0f){
 			velocity.x = move.x;
 			velocity.z = move.z;
 		}

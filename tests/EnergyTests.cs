@@ -199,9 +199,15 @@ public class EnergyTests
         Frames(2);
         Assert.False(movement.redCorruption);
         Put(new Vector3(0f, 1f, 12f));
+        Frames(31);
+        Frames(15, KeyCode.W);
+        Assert.Equal(12.25f, Player.transform.position.z, 2);
+        Put(new Vector3(0f, 1f, 12f));
         Press(KeyCode.Alpha3);
         Frames(5);
         Assert.True(Player.transform.position.y > 1.1f);
+        Frames(20);
+        Assert.True(Mathf.Abs(Player.transform.position.z - 12f) > 0.5f);
     }
 
     [Fact]
