@@ -137,7 +137,9 @@ public static class Scenes
     {
         GameObject energy = Engine.Prefab(Make(colour + "Energy", Vector3.zero, null, colour));
         energy.transform.localScale = Vector3.one * 0.3f;
-        energy.AddComponent<SphereCollider>().enabled = false;
+        SphereCollider body = energy.AddComponent<SphereCollider>();
+        body.enabled = false;
+        body.material = new PhysicMaterial { bounciness = 1f };
         energy.AddComponent<MeshRenderer>();
         energy.AddComponent<ThrownEnergy>();
         Make("Thrown_Effect", Vector3.zero, energy.transform).SetActive(false);

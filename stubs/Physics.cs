@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's physics (UnityEngine): axis-aligned bounds of colliders, rigid
-// bodies moved by their velocity axis by axis and stopped by solid colliders, trigger and
+// bodies moved by their velocity axis by axis and stopped (or bounced) by solid colliders, trigger and
 // collision messages to both sides, raycasts, overlap spheres and collision ignores. Simple, not
 // a physics engine.
 using System;
@@ -41,6 +41,7 @@ namespace UnityEngine
         public bool enabled = true;
         public bool isTrigger;
         public Vector3 center;
+        public PhysicMaterial material;
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
         protected abstract Vector3 HalfSize { get; }
         protected virtual Quaternion Turn { get { return transform.rotation; } }
@@ -61,6 +62,12 @@ namespace UnityEngine
                 return new Bounds { min = c - e, max = c + e };
             }
         }
+    }
+
+    /// <summary>Only how much of its speed a body keeps, reversed, off what it meets (0 to 1).</summary>
+    public class PhysicMaterial : Object
+    {
+        public float bounciness;
     }
 
     public class BoxCollider : Collider
@@ -238,12 +245,13 @@ namespace UnityEngine
                     body.transform.position += step;
                     var blocked = own.SelectMany(c => others.Where(o => !Ignored(c, o) && Into(c, o, axis, step[axis])).Select(o => (c, o))).ToList();
                     if (blocked.Count == 0) continue;
-                    // Stopped where it meets what it ran into.
+                    // Stopped where it meets what it ran into, bouncing back as its own collider's material says.
                     body.transform.position -= step;
                     float gap = blocked.Min(p => step[axis] > 0f ? p.o.bounds.min[axis] - p.c.bounds.max[axis] : p.c.bounds.min[axis] - p.o.bounds.max[axis]);
                     step[axis] = Mathf.Max(0f, gap - 0.001f) * Math.Sign(step[axis]);
                     body.transform.position += step;
-                    v[axis] = 0f;
+                    PhysicMaterial bouncy = blocked[0].c.material;
+                    v[axis] = bouncy != null ? -v[axis] * bouncy.bounciness : 0f;
                     body.velocity = v;
                 }
             }

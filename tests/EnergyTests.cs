@@ -132,6 +132,17 @@ public class EnergyTests
         Frames(1, KeyCode.Mouse0);
         Assert.True(Energy.hasEnergy);
         Assert.Equal("Red", Energy.heldEnergy.tag);
+        Object.Destroy(Energy.heldEnergy);
+        Put(new Vector3(0f, 1f, 5f), -90f);
+        Hands.GrabThrownEnergy("Blue");
+        Frames(1);
+        Throw();
+        Frames(90);
+        GameObject blue = GameObject.Find("ThrownEnergy");
+        Assert.True(blue.GetComponent<Rigidbody>().velocity.x > 4.5f);
+        Put(new Vector3(0f, 1f, 3f), -90f);
+        Frames(300);
+        Assert.False(blue);
     }
 
     [Fact]
