@@ -15,6 +15,7 @@ public static class Program
     public static void Main(string[] args)
     {
         Scenes.Start(args.Length > 0 ? args[0] : "0.MainMenu");
+        Engine.Frame(); // the scene's first frame runs before the player can act, as on screen
         string line;
         while ((line = Console.ReadLine()) != null && !Application.quitRequested)
         {
@@ -60,6 +61,21 @@ public static class Program
         {
             GameObject text = GameObject.Find(label);
             if (text && text.GetComponent<Text>().text != "") shown += " | " + label + ": " + text.GetComponent<Text>().text;
+        }
+        // The menu's screens: each shown canvas (and the tutorial's page) with its clickable buttons and their labels.
+        foreach (string panel in new[] { "MainMenu", "QuitMenu", "OptionsMenu", "HowToPlay" })
+        {
+            GameObject go = GameObject.Find(panel);
+            Canvas canvas = go ? go.GetComponent<Canvas>() : null;
+            if (!go || canvas && !canvas.enabled) continue;
+            Image page = go.GetComponent<Image>();
+            shown += " | " + panel + (page && page.sprite ? " (" + page.sprite.name + ")" : "") + ":";
+            foreach (Button button in go.GetComponentsInChildren<Button>())
+            {
+                string label = button.GetComponentInChildren<Text>().text;
+                if (button.enabled && button.GetComponentInParent<Canvas>() == canvas)
+                    shown += " " + button.name + (label != "" && label != button.name ? "=" + label : "");
+            }
         }
         if (Engine.Exceptions > 0) shown += " | script errors: " + Engine.Exceptions;
         return shown;
