@@ -114,8 +114,9 @@ public class AimingScript : MonoBehaviour
         // axis.
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 
-        //Main raycasting device
-        Physics.Raycast(ray.origin, fwd, out this.hit, 1000.0f, this.lm);
+        //Main raycasting device; aiming at empty space leaves nothing to act on this frame
+        if (!Physics.Raycast(ray.origin, fwd, out this.hit, 1000.0f, this.lm))
+            return;
 
         Vector3 parentPos = transform.parent.position;
 

@@ -127,9 +127,9 @@ public class ControlOptions : MonoBehaviour {
                     currentKey = null;
                 }
             }
-            // A mouse click always ends the selection. An unavailable or other button leaves the
+            // A mouse press always ends the selection. An unavailable or other button leaves the
             // binding unchanged.
-            if (current.isMouse)
+            if (current.type == EventType.MouseDown)
             {
                 switch (current.button)
                 {
@@ -216,5 +216,6 @@ public class ControlOptions : MonoBehaviour {
         {
             invertYAxis.text = "NO";
         }
+        RefreshReservedKeys();
     }
 }

@@ -79,6 +79,8 @@ public class DimensionController : MonoBehaviour
                         else
                             blueToggle = false;
                     }
+                    else
+                        blueToggle = redToggle = yellowToggle = false;
                 }
             }
 
@@ -95,6 +97,8 @@ public class DimensionController : MonoBehaviour
                         else
                             redToggle = false;
                     }
+                    else
+                        blueToggle = redToggle = yellowToggle = false;
                 }
             }
 
@@ -111,6 +115,8 @@ public class DimensionController : MonoBehaviour
                         else
                             yellowToggle = false;
                     }
+                    else
+                        blueToggle = redToggle = yellowToggle = false;
                 }
             }
         }

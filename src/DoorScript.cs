@@ -36,9 +36,9 @@ public class DoorScript : MonoBehaviour {
 				if(smooth){
 					// The curve is sampled at the fixed animationSpeed, so smoothing only scales
 					// the speed by a constant.
-					transform.eulerAngles = Vector3.Lerp(transform.eulerAngles,offPositionRotation, speed * smoothCurve.Evaluate(animationSpeed) * Time.deltaTime);
+					transform.rotation = Quaternion.Lerp(transform.rotation,Quaternion.Euler(offPositionRotation), speed * smoothCurve.Evaluate(animationSpeed) * Time.deltaTime);
 				} else {
-					transform.eulerAngles = Vector3.Lerp(transform.eulerAngles,offPositionRotation, speed * Time.deltaTime);
+					transform.rotation = Quaternion.Lerp(transform.rotation,Quaternion.Euler(offPositionRotation), speed * Time.deltaTime);
 				}
 			}
 			
@@ -55,9 +55,9 @@ public class DoorScript : MonoBehaviour {
 		} else {
 			if(DoorType.ToString() == "Normal"){
 				if(smooth){
-					transform.eulerAngles = Vector3.Lerp(transform.eulerAngles,onPositionRotation, speed * smoothCurve.Evaluate(animationSpeed) * Time.deltaTime);
+					transform.rotation = Quaternion.Lerp(transform.rotation,Quaternion.Euler(onPositionRotation), speed * smoothCurve.Evaluate(animationSpeed) * Time.deltaTime);
 				} else {
-					transform.eulerAngles = Vector3.Lerp(transform.eulerAngles,onPositionRotation, speed * Time.deltaTime);
+					transform.rotation = Quaternion.Lerp(transform.rotation,Quaternion.Euler(onPositionRotation), speed * Time.deltaTime);
 				}
 			}
 			

@@ -160,7 +160,7 @@ public class EnergyConverter : MonoBehaviour {
 		} else if(energyType == "Red"){
 			DisableVisibility();
 
-			// Red resets Glass and Cable, while Blue recolours Tube and Cable.
+			// Red resets Glass, Tube and Cable, while Blue recolours Tube and Cable.
 			ResetColors();
 			
 			gameObject.GetComponent<SkinnedMeshRenderer>().material = turnedOff;
@@ -189,7 +189,7 @@ public class EnergyConverter : MonoBehaviour {
 	
 	void ResetColors(){
 		foreach (Transform child in transform){
-			if(child.name == "Glass" || child.name == "Cable"){
+			if(child.name == "Glass" || child.name == "Tube" || child.name == "Cable"){
 				child.GetComponent<Renderer>().material = cableOff;
 			}
 		}

@@ -26,10 +26,10 @@ public class EnergyObject : MonoBehaviour {
 				if(corruptionType == "Yellow"){
 					Vector3 explosionPos = collision.gameObject.transform.position;
 					explosionPos.y -= 0.5f;
-					// Scaling the world x and z by random factors moves the blast point a long way
-					// from the player when far from the origin.
-					explosionPos.z *= Random.Range (0.1f, 1.9f);
-					explosionPos.x *= Random.Range (0.1f, 1.9f);
+					// Moves the blast point up to 5 units from the player on x and z, so the push
+					// comes from a random side.
+					explosionPos.z += Random.Range (-5f, 5f);
+					explosionPos.x += Random.Range (-5f, 5f);
 					collision.gameObject.GetComponent<Rigidbody>().AddExplosionForce(7500, explosionPos, 20.0f, 5.00f);
 				}
 				
@@ -44,7 +44,7 @@ public class EnergyObject : MonoBehaviour {
 					corruptionStage = 0;
 				}
 				
-				if(countdown <= 0.0f){
+				if(corruptionType == "Red" && countdown <= 0.0f){
 					countdown = 0.5f;
 					// The player's stage stops rising at 3, but the local count keeps going.
 					if(corruptionStage < 3)
@@ -56,9 +56,8 @@ public class EnergyObject : MonoBehaviour {
 	}
 	
 	void OnCollisionExit(Collision collision) {
-		// Only leaving a red bridge resets the slowdown, and this runs for any object that leaves,
-		// not only the player.
-		if(corruptionType == "Red"){
+		// Only the player leaving a red bridge resets the slowdown.
+		if(corruptionType == "Red" && collision.gameObject.tag == "Player"){
 			collision.gameObject.GetComponent<RigidbodyFirstPersonController>().movementSettings.redCorruption = false;
 			
 			if(corruptionStage < 3)

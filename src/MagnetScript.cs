@@ -48,7 +48,7 @@ public class MagnetScript : MonoBehaviour {
 				{
 					Vector3 directionToTarget = box.position- currentPos;
 					float dSqrToTarget = directionToTarget.sqrMagnitude;
-					if(dSqrToTarget < closestDist)
+					if(!PullingObject && dSqrToTarget < closestDist)
 					{
 						closestDist = dSqrToTarget;
 						targetBox = box;

@@ -11,6 +11,7 @@ public class PressurePlate : MonoBehaviour {
 	public Color blueActivation;
 	public bool standIn;
 	private bool boxWasThere;
+	private int standing;
 
 	// Use this for initialization
 	void Start () 
@@ -22,8 +23,9 @@ public class PressurePlate : MonoBehaviour {
 	{
 		if(standIn)
 		{
-			// Only Player and MovableBox count as weight; other colliders are ignored.
-			if(collider.tag == "Player" || collider.tag == "MovableBox")
+			// Only Player and MovableBox count as weight, and only the first weight presses the
+			// plate; other colliders are ignored.
+			if((collider.tag == "Player" || collider.tag == "MovableBox") && standing++ == 0)
 			{
 
 				if(controlledObject.tag == "Obstacle")
@@ -58,8 +60,7 @@ public class PressurePlate : MonoBehaviour {
 
 				gameObject.GetComponent<Renderer>().material.color = pressureOn;
 
-				// Remembers a resting box so the player stepping off does not release the plate
-				// while the box is still on it.
+				// Remembers a resting box.
 				if(collider.tag == "MovableBox")
 				{
 					boxWasThere = true;
@@ -98,9 +99,9 @@ public class PressurePlate : MonoBehaviour {
 					boxWasThere = false;
 				}
 
-				// The release runs only when no box remains. A box leaving clears the flag first,
-				// so it always releases.
-				if(!boxWasThere)
+				// The release runs only when the last weight leaves, so a box still on the plate
+				// keeps it pressed.
+				if(--standing == 0)
 				{
 					if(controlledObject.tag == "Obstacle")
 					{

@@ -48,7 +48,7 @@ public class Spinaroonie : MonoBehaviour {
 				wasOn = true;
 				countdown = origCountdown;
 			}
-			if(!wasOn)
+			if(!wasOn || countdown < origCountdown)
 			{
 				countdown += Time.deltaTime;
 				speed = origSpeed * countdown;

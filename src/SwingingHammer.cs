@@ -43,7 +43,7 @@ public class SwingingHammer : MonoBehaviour {
 				wasOn = true;
 				countdown = origCountdown;
 			}
-			if(!wasOn)
+			if(!wasOn || countdown < origCountdown)
 			{
 				countdown += Time.deltaTime;
 				speed = origSpeed * countdown;

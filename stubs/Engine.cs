@@ -82,6 +82,7 @@ namespace UnityEngine
                 if (canvas && !canvas.enabled) return false;
             }
             Guard(button.onClick.Invoke, buttonName + ".onClick");
+            Input.Release();
             return true;
         }
 
@@ -112,8 +113,11 @@ namespace UnityEngine
                 else if (co.startedFrame != Time.frameCount) Guard(co.Step, co.owner.GetType().Name + " coroutine");
             }
             coroutines.RemoveAll(co => co.done);
-            Event.current = Input.FrameEvent();
-            Broadcast("OnGUI");
+            foreach (Event e in Input.FrameEvents())
+            {
+                Event.current = e;
+                Broadcast("OnGUI");
+            }
 
             Time.time += Time.deltaTime;
             Time.realtimeSinceStartup += 1f / 60f;

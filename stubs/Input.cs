@@ -21,6 +21,7 @@ namespace UnityEngine
     {
         static HashSet<KeyCode> held = new HashSet<KeyCode>(), previous = new HashSet<KeyCode>();
         static List<KeyCode> pressing = new List<KeyCode>();
+        static bool released;
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         public static Vector3 mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
 
@@ -30,7 +31,11 @@ namespace UnityEngine
         /// <summary>The host sets an axis such as "Mouse X" for the next frame; unset axes read 0.</summary>
         public static void SetAxis(string axis, float value) { axes[axis] = value; }
 
-        internal static void Reset() { held.Clear(); previous.Clear(); pressing.Clear(); axes.Clear(); }
+        internal static void Reset() { held.Clear(); previous.Clear(); pressing.Clear(); axes.Clear(); released = false; }
+
+        /// <summary>A UI click's mouse-up reaches OnGUI in the next frame.</summary>
+        internal static void Release() { released = true; }
+
         internal static void BeginFrame() { held = new HashSet<KeyCode>(pressing); }
         internal static void EndFrame() { previous = held; axes.Clear(); }
 
@@ -50,25 +55,31 @@ namespace UnityEngine
 
         static float Pair(KeyCode a, KeyCode b) { return GetKey(a) || GetKey(b) ? 1f : 0f; }
 
-        internal static Event FrameEvent()
+        /// <summary>The frame's events for OnGUI, one call each: a click's mouse-up first, then the press.</summary>
+        internal static IEnumerable<Event> FrameEvents()
         {
+            if (released) yield return new Event { type = EventType.MouseUp, isMouse = true };
+            released = false;
             KeyCode pressed = pressing.FirstOrDefault(GetKeyDown);
-            if (pressed >= KeyCode.Mouse0 && pressed <= KeyCode.Mouse2) return new Event { isMouse = true, button = pressed - KeyCode.Mouse0 };
-            return new Event { isKey = pressed != KeyCode.None, keyCode = pressed };
+            if (pressed >= KeyCode.Mouse0 && pressed <= KeyCode.Mouse2) yield return new Event { type = EventType.MouseDown, isMouse = true, button = pressed - KeyCode.Mouse0 };
+            else yield return new Event { type = pressed != KeyCode.None ? EventType.KeyDown : EventType.Repaint, isKey = pressed != KeyCode.None, keyCode = pressed };
         }
     }
 
-    /// <summary>The frame's key or mouse-button press, for OnGUI.</summary>
+    public enum EventType { MouseDown, MouseUp, KeyDown, Repaint }
+
+    /// <summary>The frame's key or mouse-button press, or a click's mouse-up, for OnGUI.</summary>
     public class Event
     {
         public static Event current;
+        public EventType type;
         public bool isKey, isMouse;
         public KeyCode keyCode;
         public int button;
 
         public override string ToString()
         {
-            return isKey ? "Event:KeyDown " + keyCode : isMouse ? "Event:MouseDown button " + button : "Event:Repaint";
+            return "Event:" + type + (isKey ? " " + keyCode : isMouse ? " button " + button : "");
         }
     }
 

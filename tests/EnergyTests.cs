@@ -219,6 +219,12 @@ public class EnergyTests
         Assert.True(Player.transform.position.y > 1.1f);
         Frames(20);
         Assert.True(Mathf.Abs(Player.transform.position.z - 12f) > 0.5f);
+        EnergyObject far = Scenes.Block("FarBridge", new Vector3(100f, -0.25f, 100f), new Vector3(4f, 0.5f, 4f)).AddComponent<EnergyObject>();
+        far.objectType = "Bridge";
+        far.corruptionType = "Yellow";
+        Put(new Vector3(100f, 1f, 100f));
+        Frames(5);
+        Assert.True(Player.transform.position.y > 1.1f);
     }
 
     [Fact]

@@ -82,6 +82,9 @@ public class MenuTests
         Assert.False(storage.invertY);
         Assert.Equal("NO", Label("InvertYAxis"));
         Assert.Equal("A", Label("KB_Left"));
+        Engine.Click("KB_Backward");
+        Press(KeyCode.E);
+        Assert.Equal(KeyCode.E, storage.keyBindings["KB_Backward"]);
     }
 
     [Fact]

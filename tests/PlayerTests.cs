@@ -75,6 +75,9 @@ public class PlayerTests
         Put(new Vector3(0f, 1f, 8f), 90f);
         Frames(1);
         Assert.Equal("You need BLUE energy to interact with this machine.", Get<Text>("Tooltips").text);
+        GameObject.Find("Ceiling").SetActive(false);
+        Look("Mouse Y", 80f);
+        Assert.Equal(0, Engine.Exceptions);
     }
 
     [Fact]

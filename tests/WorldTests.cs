@@ -163,10 +163,12 @@ public class WorldTests
         Put(new Vector3(1f, 1f, 19f));
         Frames(2);
         Assert.False(Get<DoorController>("Doors").turnedOn);
-        Put(new Vector3(2f, 1f, 0f));
+        Put(new Vector3(2f, 1f, -0.5f));
+        Frames(2);
+        Scenes.Box("Weight2", new Vector3(2f, 0.75f, 1.2f));
         Frames(2);
         Assert.Equal(2f, Y("Gate"), 3);
-        Scenes.Box("Weight2", new Vector3(2f, 0.75f, 4f));
+        Put(new Vector3(2f, 1f, 4f));
         Frames(2);
         Assert.Equal(-1f, Y("Gate"), 3);
         Put(new Vector3(0f, 1f, -2f));
@@ -198,6 +200,8 @@ public class WorldTests
         platform.patrolMode = platform.turnedOn = true;
         DoorScript door = Scenes.Block("Hatch", new Vector3(-3f, 2f, 6f), Vector3.one).AddComponent<DoorScript>();
         door.onPositionRotation = new Vector3(0f, 90f, 0f);
+        DoorScript back = Scenes.Block("Hatch2", new Vector3(-4.5f, 2f, 6f), Vector3.one).AddComponent<DoorScript>();
+        back.onPositionRotation = new Vector3(0f, -90f, 0f);
         Put(new Vector3(3f, 1.5f, -2f));
         Frames(90);
         Assert.Equal(1f, deck.transform.position.z, 2);
@@ -206,6 +210,7 @@ public class WorldTests
         Frames(110);
         Assert.Equal(4f, deck.transform.position.z, 2);
         Assert.True(door.transform.eulerAngles.y > 85f);
+        Assert.Equal(270f, back.transform.eulerAngles.y, 0);
         platform.patrolMode = platform.turnedOn = false;
         root.AddComponent<BoxCollider>().enabled = false;
         MovingPlatformTargetChanger changer = root.AddComponent<MovingPlatformTargetChanger>();
@@ -236,7 +241,9 @@ public class WorldTests
         plate.gameObject.AddComponent<MeshRenderer>();
         plate.standIn = true;
         plate.controlledObject = mover;
-        Frames(90);
+        Frames(10);
+        Scenes.Box("Closer", new Vector3(-3.5f, 3.2f, 0.6f));
+        Frames(80);
         Transform box = GameObject.Find("Box").transform;
         Assert.Equal(new Vector3(-3.5f, 3f, -1f), box.position);
         Assert.False(box.GetComponent<Rigidbody>().useGravity);
