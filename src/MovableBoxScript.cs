@@ -31,7 +31,7 @@ public class MovableBoxScript : MonoBehaviour
     {
         // Captured once so the default branch can restore them after axis, magnet or terrain
         // overrides.
-        defaultConstraints = (RigidbodyConstraints)gameObject.GetComponent<Rigidbody>().constraints;
+        defaultConstraints = gameObject.GetComponent<Rigidbody>().constraints;
 
         // Storage volumes are divided by 100, so these fields hold fractions rather than the 0 to
         // 100 slider range.
@@ -50,7 +50,7 @@ public class MovableBoxScript : MonoBehaviour
             {
                 if (gameObject.GetComponent<Rigidbody>().velocity.magnitude > 1)
                 {
-                    (gameObject.GetComponent<StudioEventEmitter>() as StudioEventEmitter).Play();
+                    gameObject.GetComponent<StudioEventEmitter>().Play();
                     playingSound = true;
                 }
             }
@@ -58,7 +58,7 @@ public class MovableBoxScript : MonoBehaviour
             {
                 if (gameObject.GetComponent<Rigidbody>().velocity.magnitude <= 1)
                 {
-                    (gameObject.GetComponent<StudioEventEmitter>() as StudioEventEmitter).Stop();
+                    gameObject.GetComponent<StudioEventEmitter>().Stop();
                     playingSound = false;
                 }
             }
@@ -67,17 +67,17 @@ public class MovableBoxScript : MonoBehaviour
             // other moveOnAxis value leaves constraints unchanged.
             if (moveOnAxis == "X")
             {
-                gameObject.GetComponent<Rigidbody>().constraints = (RigidbodyConstraints)(RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePositionZ);//this is bitwise
+                gameObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePositionZ;//this is bitwise
             }
 
             if (moveOnAxis == "Z")
             {
-                gameObject.GetComponent<Rigidbody>().constraints = (RigidbodyConstraints)(RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePositionX);//this is bitwise
+                gameObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePositionX;//this is bitwise
             }
         }
         else if (Magnet)
         {
-            (gameObject.GetComponent<StudioEventEmitter>() as StudioEventEmitter).Stop();
+            gameObject.GetComponent<StudioEventEmitter>().Stop();
             playingSound = false;
 
             // Position is freed and rotation frozen while held by the magnet.
@@ -89,7 +89,7 @@ public class MovableBoxScript : MonoBehaviour
         }
         else if (terrainCollision)
         {
-            (gameObject.GetComponent<StudioEventEmitter>() as StudioEventEmitter).Stop();
+            gameObject.GetComponent<StudioEventEmitter>().Stop();
             playingSound = false;
             // Terrain contact freezes position and rotation completely.
             GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
@@ -101,7 +101,7 @@ public class MovableBoxScript : MonoBehaviour
 
             if (playingSound)
             {
-                (gameObject.GetComponent<StudioEventEmitter>() as StudioEventEmitter).Stop();
+                gameObject.GetComponent<StudioEventEmitter>().Stop();
                 playingSound = false;
             }
         }
