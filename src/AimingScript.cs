@@ -618,9 +618,9 @@ public class AimingScript : MonoBehaviour
 
             // Shown at a quarter of the texture size and centered, e.g. 128 pixels wide on a 1920
             // screen gives x = (1920 - 32) / 2 = 944.
-            float xMin = (this.crosshairTexture.width / 4);
-            float yMin = (this.crosshairTexture.height / 4);
-            crosshairPosition = new Rect((Screen.width - xMin) / 2, (Screen.height - yMin) / 2, xMin, yMin);
+            float width = (this.crosshairTexture.width / 4);
+            float height = (this.crosshairTexture.height / 4);
+            crosshairPosition = new Rect((Screen.width - width) / 2, (Screen.height - height) / 2, width, height);
         }
     }
 

@@ -6,15 +6,15 @@ public class ControlSpinning : MonoBehaviour {
 	/// Any status other than 0 turns the spinner on.
 	/// </summary>
 	public void Control (int status) {	
-		bool myBool;
+		bool turnedOn;
 	
 		if(status == 0){
-			myBool = false;
+			turnedOn = false;
 		} else {
-			myBool = true;
+			turnedOn = true;
 		}
 		
-		transform.GetComponentInChildren<Spinaroonie>().turnedOn = myBool;	
+		transform.GetComponentInChildren<Spinaroonie>().turnedOn = turnedOn;	
 	}
 
 }
