@@ -128,10 +128,9 @@ public class Spawner : MonoBehaviour
 
     public void SpawnPlayer()
     {
-        GameObject NewPlayer = null;
         // Uses the SpawnPoint found by a kill method; renamed Player so lookups by that name find
         // the new instance.
-        NewPlayer = Instantiate(PrefabPlayer, SpawnPoint.transform.position, SpawnPoint.transform.rotation) as GameObject;
+        GameObject NewPlayer = Instantiate(PrefabPlayer, SpawnPoint.transform.position, SpawnPoint.transform.rotation) as GameObject;
         NewPlayer.name = "Player";
         NewPlayer.GetComponentInChildren<AimingScript>().CrosshairSetup();
     }
