@@ -107,7 +107,7 @@ public class MagnetScript : MonoBehaviour {
 					}
 					else
 					{
-						targetBox.GetComponent<Rigidbody>().velocity = new Vector3(0,0,0);
+						targetBox.GetComponent<Rigidbody>().velocity = Vector3.zero;
 					}
 				}
 			}			

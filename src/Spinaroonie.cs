@@ -43,7 +43,7 @@ public class Spinaroonie : MonoBehaviour {
 		if(turnedOn)
 		{
 			// Once full speed is reached, wasOn stops the ramp and speed holds at its last value.
-			if(countdown >= 2)
+			if(countdown >= origCountdown)
 			{
 				wasOn = true;
 				countdown = origCountdown;

@@ -99,7 +99,7 @@ public class ThrownEnergy : MonoBehaviour {
 				if (gameObject.tag == "Red") {
 					// A red projectile stops dead at a wall instead of bouncing, and it stays
 					// alive.
-					gameObject.GetComponent<Rigidbody> ().velocity = new Vector3(0, 0, 0);
+					gameObject.GetComponent<Rigidbody> ().velocity = Vector3.zero;
 				}
 				if (gameObject.tag == "Yellow") {
 					Destroy (gameObject);
